@@ -37,8 +37,9 @@ class LocalStore : ITtsCache, IWebFileStore
 
     public async Task<string> Set(string path, byte[] bytes)
     {
-        Directory.CreateDirectory(Path.GetDirectoryName("wwwroot" + path));
-        await File.WriteAllBytesAsync("wwwroot" + path, bytes);
+        var file = "wwwroot" + path;
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        await File.WriteAllBytesAsync(file, bytes);
         return "http://localhost:8080" + path;
     }
 }
